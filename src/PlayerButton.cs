@@ -1,0 +1,30 @@
+using UnityEngine;
+using UnityEngine.InputSystem;
+
+/// <summary>
+/// Lets the player place a flower in whichever pot they are standing in when grab is pressed.
+/// </summary>
+public class PlayerButton : MonoBehaviour
+{
+    public WinCheck boss;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        GameObject WinCheck = GameObject.FindGameObjectWithTag("Boss");
+        boss = WinCheck.GetComponent<WinCheck>();
+    }
+
+    void OnGrab(InputValue input)
+    {
+        // Only the first overlapped pot is filled per press.
+        foreach (Pot pot in boss.pots)
+        {
+            if (pot.overlapped)
+            {
+                pot.potted = true;
+                break;
+            }
+        }
+    }
+}
