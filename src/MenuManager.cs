@@ -22,6 +22,10 @@ public class MenuManager : MonoBehaviour
         controlsMenu.alpha = 0;
         controlsMenu.interactable = false;
         controlsMenu.blocksRaycasts = false;
+
+        levelMenu.alpha = 0;
+        levelMenu.interactable = false;
+        levelMenu.blocksRaycasts = false;
     }
 
     public void Play()
@@ -48,10 +52,14 @@ public class MenuManager : MonoBehaviour
 
     public void LevelSelect()
     {
-        // Only hides the main menu; levelMenu is not shown here.
+        // Hides the main menu and shows the level menu, as Controls does with controlsMenu.
         mainMenu.alpha = 0;
         mainMenu.interactable = false;
         mainMenu.blocksRaycasts = false;
+
+        levelMenu.alpha = 1;
+        levelMenu.interactable = true;
+        levelMenu.blocksRaycasts = true;
     }
 
     public void Menu()
@@ -63,6 +71,10 @@ public class MenuManager : MonoBehaviour
         controlsMenu.alpha = 0;
         controlsMenu.interactable = false;
         controlsMenu.blocksRaycasts = false;
+
+        levelMenu.alpha = 0;
+        levelMenu.interactable = false;
+        levelMenu.blocksRaycasts = false;
     }
 
     // Update is called once per frame
