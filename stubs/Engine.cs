@@ -19,7 +19,10 @@ namespace UnityEngine
         internal static int active;
         internal static List<(string name, Action build)> scenes = new List<(string name, Action build)>();
 
-        internal static IEnumerable<GameObject> Live()
+        /// <summary>
+        /// The objects of the loaded scene that are active in the hierarchy.
+        /// </summary>
+        public static IEnumerable<GameObject> Live()
         {
             return objects.Where(o => o.Live).ToList();
         }
@@ -46,9 +49,10 @@ namespace UnityEngine
 
         /// <summary>
         /// One frame: Start for each behaviour not yet started, then FixedUpdate and the physics
-        /// step unless time is stopped, then Update, then any scene load asked for.
+        /// step unless time is stopped, then Update, then any scene load asked for. True when a
+        /// scene was loaded.
         /// </summary>
-        public static void Frame(float seconds)
+        public static bool Frame(float seconds)
         {
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
@@ -69,9 +73,11 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started))
                 behaviour.Call("Update");
-            if (pending >= 0 && pending < scenes.Count)
+            bool loading = pending >= 0 && pending < scenes.Count;
+            if (loading)
                 Load(pending);
             pending = -1;
+            return loading;
         }
 
         static List<MonoBehaviour> Behaviours()
