@@ -89,6 +89,27 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// How much of delta, along x or y, the box moves before it meets the face of a wall.
+        /// </summary>
+        static float Sweep(BoxCollider2D own, List<BoxCollider2D> walls, float delta, bool alongX)
+        {
+            foreach (BoxCollider2D wall in walls)
+            {
+                bool across = alongX
+                    ? own.MinY < wall.MaxY - Touch && own.MaxY > wall.MinY + Touch
+                    : own.MinX < wall.MaxX - Touch && own.MaxX > wall.MinX + Touch;
+                (float min, float max, float low, float high) = alongX ? (own.MinX, own.MaxX, wall.MinX, wall.MaxX) : (own.MinY, own.MaxY, wall.MinY, wall.MaxY);
+                if (!across)
+                    continue;
+                if (delta > 0 && max <= low + Touch && max + delta > low)
+                    delta = low - max;
+                else if (delta < 0 && min >= high - Touch && min + delta < high)
+                    delta = high - min;
+            }
+            return delta;
+        }
+
+        /// <summary>
         /// Gravity and movement for each body, stopping at static boxes, then the contact
         /// messages.
         /// </summary>
@@ -103,28 +124,16 @@ namespace UnityEngine
                 bool solid = own != null && own.enabled && !own.isTrigger;
                 Vector3 position = body.transform.position;
                 float dx = body.velocity.x * deltaTime;
-                foreach (BoxCollider2D wall in solid ? walls : new List<BoxCollider2D>())
-                {
-                    if (own.MinY >= wall.MaxY - Touch || own.MaxY <= wall.MinY + Touch)
-                        continue;
-                    if (dx > 0 && own.MaxX <= wall.MinX + Touch && own.MaxX + dx > wall.MinX)
-                        (dx, body.velocity.x) = (wall.MinX - own.MaxX, 0);
-                    else if (dx < 0 && own.MinX >= wall.MaxX - Touch && own.MinX + dx < wall.MaxX)
-                        (dx, body.velocity.x) = (wall.MaxX - own.MinX, 0);
-                }
-                position.x += dx;
+                float movedX = solid ? Sweep(own, walls, dx, true) : dx;
+                if (movedX != dx)
+                    body.velocity.x = 0;
+                position.x += movedX;
                 body.transform.position = position;
                 float dy = body.velocity.y * deltaTime;
-                foreach (BoxCollider2D wall in solid ? walls : new List<BoxCollider2D>())
-                {
-                    if (own.MinX >= wall.MaxX - Touch || own.MaxX <= wall.MinX + Touch)
-                        continue;
-                    if (dy > 0 && own.MaxY <= wall.MinY + Touch && own.MaxY + dy > wall.MinY)
-                        (dy, body.velocity.y) = (wall.MinY - own.MaxY, 0);
-                    else if (dy < 0 && own.MinY >= wall.MaxY - Touch && own.MinY + dy < wall.MaxY)
-                        (dy, body.velocity.y) = (wall.MaxY - own.MinY, 0);
-                }
-                position.y += dy;
+                float movedY = solid ? Sweep(own, walls, dy, false) : dy;
+                if (movedY != dy)
+                    body.velocity.y = 0;
+                position.y += movedY;
                 body.transform.position = position;
             }
 
