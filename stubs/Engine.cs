@@ -87,11 +87,16 @@ namespace UnityEngine
 
         static void Load(int index)
         {
+            DropObjects();
+            active = index;
+            scenes[index].build();
+        }
+
+        static void DropObjects()
+        {
             objects.Clear();
             Physics2D.touching.Clear();
             loads++;
-            active = index;
-            scenes[index].build();
         }
 
         /// <summary>
@@ -99,9 +104,7 @@ namespace UnityEngine
         /// </summary>
         public static void Clear()
         {
-            objects.Clear();
-            Physics2D.touching.Clear();
-            loads++;
+            DropObjects();
             scenes.Clear();
             pending = -1;
             active = 0;
