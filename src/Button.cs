@@ -8,6 +8,7 @@ public class Button : MonoBehaviour
 {
     public List<ButtonMaster> controls;
     bool player = false;
+    bool box = false;
 
     // Start is called before the first frame update
     void Start()
@@ -24,8 +25,7 @@ public class Button : MonoBehaviour
     {
         if (collision.gameObject.tag == "Player")
         {
-            // The flag records who pressed it last, so only that same kind of object leaving
-            // releases it.
+            // The flags record who stands on it, so it is released only when neither does.
             player = true;
             foreach (ButtonMaster controlled in controls)
             {
@@ -34,9 +34,7 @@ public class Button : MonoBehaviour
         }
         else if (collision.gameObject.tag == "Box")
         {
-            // A box landing after the player takes over ownership, so the player stepping off no
-            // longer releases the button.
-            player = false;
+            box = true;
             foreach (ButtonMaster controlled in controls)
             {
                 controlled.pressed = true;
@@ -46,7 +44,12 @@ public class Button : MonoBehaviour
 
     private void OnTriggerExit2D(Collider2D collision)
     {
-        if (collision.gameObject.tag == "Player" && player == true)
+        if (collision.gameObject.tag == "Player")
+            player = false;
+        else if (collision.gameObject.tag == "Box")
+            box = false;
+
+        if (collision.gameObject.tag == "Player" && box == false)
         {
             foreach (ButtonMaster controlled in controls)
             {

@@ -10,7 +10,7 @@ public class MiscPlayerInput : MonoBehaviour
 {
     private GameObject box;
     /// <summary>
-    /// Toggles on every grab press, whether or not the grab hit a box.
+    /// Set on every grab press: true to grab unless a box is held, false to let it go.
     /// </summary>
     private bool buttonDown = false;
     private bool grabbed = false; // Used for getter
@@ -69,7 +69,7 @@ public class MiscPlayerInput : MonoBehaviour
     void OnGrab(InputValue input)
     {
         // buttonDown represents whether you're grabbing an object or not
-        buttonDown = !buttonDown;
+        buttonDown = !grabbed;
         if (buttonDown) // When grab button is pressed, grabs object
         {
 

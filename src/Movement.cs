@@ -106,9 +106,9 @@ public class Movement : MonoBehaviour
     // Checks if player is on the ground, had an issue with dash before this
     private void CheckJump()
     {
-        // Only checked while not rising and not already grounded, so walking off a ledge is not
-        // noticed here and Grounded stays set.
-        if (rigidbody.velocity.y <= 0 && currentJumpState != JumpState.Grounded)
+        // Checked whenever not rising, so walking off a ledge is noticed and a dash on the
+        // ground is given back.
+        if (rigidbody.velocity.y <= 0)
         {
             LayerMask mask = LayerMask.GetMask("Platforms");
             // Raycasts for the sides and the middle, sides added (raycastOffsets) as a fix for a bug where the player wasn't recognized as grounded on the edge of a platform

@@ -57,6 +57,12 @@ public class PlayerTests : GameTest
         Run(1f);
         Assert.Equal(Movement.JumpState.Grounded, movement.currentJumpState);
         Assert.Equal(0, player.transform.position.y, 2);
+
+        Send(player, "Movement", new Vector2(1, 0));
+        Run(2.2f);
+        Assert.Equal(Movement.JumpState.Falling, movement.currentJumpState);
+        Send(player, "Jump");
+        Assert.True(player.GetComponent<Rigidbody2D>().velocity.y < 0);
     }
 
     [Fact]
@@ -86,6 +92,12 @@ public class PlayerTests : GameTest
         GameObject player = Player(0, 0);
         Rigidbody2D body = player.GetComponent<Rigidbody2D>();
         Run(0.1f);
+        Send(player, "Movement", new Vector2(1, 0));
+        Send(player, "Dash");
+        Send(player, "Movement", new Vector2(-1, 0));
+        Run(0.1f);
+        Assert.Equal(-5, body.velocity.x);
+
         Send(player, "Jump");
         Run(0.7f);
 

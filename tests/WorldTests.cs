@@ -88,7 +88,7 @@ public class WorldTests : GameTest
     }
 
     [Fact]
-    public void AButtonPressedByABoxLastIsNotReleasedByThePlayerLeaving()
+    public void AButtonStaysPressedWhileThePlayerOrABoxRemainsOnIt()
     {
         Ground(0, -1, 40);
         GameObject player = Player(0, 0);
@@ -100,6 +100,12 @@ public class WorldTests : GameTest
         Box(crate);
         crate.AddComponent<Rigidbody2D>();
         Run(1f);
+        crate.transform.position = new Vector3(-5, 0);
+        Run(0.04f);
+        Assert.True(door.pressed);
+
+        crate.transform.position = new Vector3(3, 0);
+        Run(0.04f);
         Send(player, "Movement", new Vector2(1, 0));
         Run(0.6f);
         Assert.True(door.pressed);
