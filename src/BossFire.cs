@@ -42,7 +42,7 @@ public class BossFire : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector2 direction = (Vector2)((new Vector3(player.transform.position.x, player.transform.position.y)) - transform.position);
+        Vector2 direction = player.transform.position - transform.position;
         float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
         ProjectileRotor.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 

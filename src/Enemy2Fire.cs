@@ -50,7 +50,7 @@ public class Enemy2Fire : MonoBehaviour
         float distance = Vector2.Distance(player.transform.position, transform.position);
         if (distance <= maxDistance)
         {
-            Vector2 direction = (Vector2)((new Vector3(player.transform.position.x, player.transform.position.y)) - transform.position);
+            Vector2 direction = player.transform.position - transform.position;
             float angle = Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg;
             ProjectileRotor.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 

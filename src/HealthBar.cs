@@ -10,14 +10,14 @@ public class HealthBar : MonoBehaviour
     {
         playerHealth = GameObject.FindGameObjectWithTag("Player").GetComponent("PlayerVariables") as PlayerVariables;
         // The maximum is read once at start, so the bar begins full.
-        slider.maxValue = (float)playerHealth.health;
-        slider.value = (float)playerHealth.health;
+        slider.maxValue = playerHealth.health;
+        slider.value = playerHealth.health;
     }
 
     // Update is called once per frame
     void Update()
     {
         // Polled every frame, so the slider mirrors health without any events.
-        slider.value = (float)playerHealth.health;
+        slider.value = playerHealth.health;
     }
 }
