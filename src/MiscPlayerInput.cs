@@ -32,9 +32,9 @@ public class MiscPlayerInput : MonoBehaviour
         rigidbody = GetComponent<Rigidbody2D>();
         movement = GetComponent<Movement>();
         // Finds the pause menu by the uiCanvas tag; without it, pausing has nothing to open.
-        GameObject temp = GameObject.FindGameObjectWithTag("uiCanvas");
-        if (temp != null)
-            pauseMenu = temp.GetComponent<PauseMenu>();
+        GameObject canvas = GameObject.FindGameObjectWithTag("uiCanvas");
+        if (canvas != null)
+            pauseMenu = canvas.GetComponent<PauseMenu>();
 
         if(pauseMenu == null)
         {

@@ -11,8 +11,7 @@ public class PlayerButton : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject WinCheck = GameObject.FindGameObjectWithTag("Boss");
-        boss = WinCheck.GetComponent<WinCheck>();
+        boss = GameObject.FindGameObjectWithTag("Boss").GetComponent<WinCheck>();
     }
 
     void OnGrab(InputValue input)
