@@ -13,11 +13,11 @@ public class MiscPlayerInput : MonoBehaviour
     /// Set on every grab press: true to grab unless a box is held, false to let it go.
     /// </summary>
     private bool buttonDown = false;
-    private bool grabbed = false; // Used for getter
     /// <summary>
     /// Stays true only after a Grabbable was actually grabbed; jumping and dashing check it through
     /// GetButtonDown.
     /// </summary>
+    private bool grabbed = false; // Used for getter
     private Rigidbody2D rigidbody;
     private Vector3 offset;
     public float minOffset = 0.75f; // Clamps the x offset
